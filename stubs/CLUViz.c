@@ -72,16 +72,27 @@ static int DropViews(int iEngine)
     return s_pbRunning[iEngine];
 }
 
-static void SetVar(ViewState *pView, const char *sName, const char *sValue)
+/* The variable sName of the view (case-insensitive), or NULL. */
+static Variable *FindVar(ViewState *pView, const char *sName)
 {
     int i;
-    for (i = 0; i < pView->iVarCount && strcasecmp(pView->pxVars[i].sName, sName) != 0; i++)
+    for (i = 0; pView != NULL && sName != NULL && i < pView->iVarCount; i++)
     {
+        if (strcasecmp(pView->pxVars[i].sName, sName) == 0) return &pView->pxVars[i];
     }
-    if (i == MAX_VARS) return;
-    if (i == pView->iVarCount) pView->iVarCount++;
-    snprintf(pView->pxVars[i].sName, MAX_NAME, "%s", sName);
-    snprintf(pView->pxVars[i].sValue, MAX_VALUE, "%s", sValue);
+    return NULL;
+}
+
+static void SetVar(ViewState *pView, const char *sName, const char *sValue)
+{
+    Variable *pVar = FindVar(pView, sName);
+    if (pVar == NULL)
+    {
+        if (pView->iVarCount == MAX_VARS) return;
+        pVar = &pView->pxVars[pView->iVarCount++];
+    }
+    snprintf(pVar->sName, MAX_NAME, "%s", sName);
+    snprintf(pVar->sValue, MAX_VALUE, "%s", sValue);
 }
 
 /* Keeps the input that a control's view received as the variable sName. */
@@ -198,17 +209,10 @@ void CVN_CtrlDestroy(int iHandle) { Destroy(CTRL, iHandle); }
 
 int CVN_CtrlGetVarString(int iHandle, const char *sVarName, char *sValue, int iMaxLength)
 {
-    ViewState *pView = FindView(CTRL, iHandle);
-    int i;
-    for (i = 0; pView != NULL && sVarName != NULL && i < pView->iVarCount; i++)
-    {
-        if (strcasecmp(pView->pxVars[i].sName, sVarName) == 0)
-        {
-            if (iMaxLength > 0) snprintf(sValue, iMaxLength, "%s", pView->pxVars[i].sValue);
-            return 1;
-        }
-    }
-    return 0;
+    Variable *pVar = FindVar(FindView(CTRL, iHandle), sVarName);
+    if (pVar == NULL) return 0;
+    if (iMaxLength > 0) snprintf(sValue, iMaxLength, "%s", pVar->sValue);
+    return 1;
 }
 
 void CVN_CtrlMouseEvent(int iHandle, int iButton, int iState, int iX, int iY) { Keep(iHandle, "MOUSE", "%d %d %d %d", iButton, iState, iX, iY); }
