@@ -491,9 +491,9 @@ namespace CLUViz.NET
             bCtrlDown = ((Control.ModifierKeys & Keys.Control) == Keys.Control);
             bShiftDown = ((Control.ModifierKeys & Keys.Shift) == Keys.Shift);
             bAltDown = ((Control.ModifierKeys & Keys.Alt) == Keys.Alt);
-            if ((m_bCtrlDown && bCtrlDown == false)
-              || (m_bShiftDown && bShiftDown == false)
-              || (m_bAltDown && bAltDown == false)
+            if (m_bCtrlDown != bCtrlDown
+              || m_bShiftDown != bShiftDown
+              || m_bAltDown != bAltDown
               || m_bNumLock != bNumLock
               || m_bCapsLock != bCapsLock
               || m_bScrollLock != bScrollLock)

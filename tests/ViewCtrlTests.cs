@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -20,6 +22,20 @@ namespace CLUViz.NET.Tests
             public void MoveTo(int iX, int iY) { OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, iX, iY, 0)); }
             public void Key(Keys eKey, bool bDown) { if (bDown) OnKeyDown(new KeyEventArgs(eKey)); else OnKeyUp(new KeyEventArgs(eKey)); }
             public void Press(char cKey) { OnKeyPress(new KeyPressEventArgs(cKey)); }
+        }
+
+        //! Presses a key on the X display, as the user does, so that Control.ModifierKeys sees it.
+        [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr pName);
+        [DllImport("libX11.so.6")] static extern byte XKeysymToKeycode(IntPtr pDisplay, IntPtr iKeysym);
+        [DllImport("libX11.so.6")] static extern int XSetInputFocus(IntPtr pDisplay, IntPtr hWnd, int iRevertTo, IntPtr iTime);
+        [DllImport("libX11.so.6")] static extern int XFlush(IntPtr pDisplay);
+        [DllImport("libXtst.so.6")] static extern int XTestFakeKeyEvent(IntPtr pDisplay, uint iKeycode, bool bPress, IntPtr iDelay);
+
+        static void XKey(IntPtr pDisplay, int iKeysym, bool bPress)
+        {
+            XTestFakeKeyEvent(pDisplay, XKeysymToKeycode(pDisplay, (IntPtr)iKeysym), bPress, IntPtr.Zero);
+            XFlush(pDisplay);
+            for (int i = 0; i < 10; i++) { Thread.Sleep(20); Application.DoEvents(); }
         }
 
         EngineCtrl m_xEngine = new EngineCtrl();
@@ -134,6 +150,22 @@ namespace CLUViz.NET.Tests
             Assert.Equal("120 0", Var(xCtrl, "KEY"));
             xCtrl.Key(Keys.A | Keys.Shift | Keys.Control | Keys.Alt, true);
             Assert.StartsWith("1 1 1 ", Var(xCtrl, "MODIFIERS"));
+        }
+
+        [Fact]
+        public void ModifierHeldBeforeTheControlGetsFocusReachesTheEngineOnClick()
+        {
+            InputCtrl xCtrl = Show();
+            TextBox xText = new TextBox();
+            m_xForm.Controls.Add(xText);
+            xText.Focus();
+            IntPtr pDisplay = XOpenDisplay(IntPtr.Zero);
+            XSetInputFocus(pDisplay, m_xForm.Handle, 1, IntPtr.Zero);
+            XKey(pDisplay, 0xffe3, true);    //! Control_L, pressed in the text box
+            xCtrl.Mouse(MouseButtons.Left, true, 1, 2);
+            string sModifiers = Var(xCtrl, "MODIFIERS");
+            XKey(pDisplay, 0xffe3, false);
+            Assert.StartsWith("0 1 0 ", sModifiers);
         }
 
         [Fact]
