@@ -1,8 +1,3 @@
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Lifetime;
-using System.Windows;
-using System.Windows.Forms;
-
 namespace CLUViz.NET
 {
     public partial class Engine

@@ -1,7 +1,3 @@
-using System.Runtime.Remoting;
-using System.Windows;
-using System.Windows.Forms;
-
 namespace CLUViz.NET
 {
     public partial class EngineCtrl

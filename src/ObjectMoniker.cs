@@ -1,5 +1,3 @@
-using System.Windows.Forms;
-using System.Runtime.Remoting;
 using System.Runtime.InteropServices;
 
 namespace CLUViz.NET

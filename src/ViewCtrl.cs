@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.ExceptionServices;
-using System.Runtime.Remoting;
 
 namespace CLUViz.NET
 {
