@@ -36,8 +36,7 @@ namespace CLUViz.NET
 
         public bool Start()
         {
-            string sEmpty = "";
-            return Start(sEmpty, sEmpty);
+            return Start("", "");
         }
         public bool End()
         {

@@ -22,8 +22,7 @@ namespace CLUViz.NET
         }
         public bool Start()
         {
-            string sEmpty = "";
-            return Start(sEmpty, sEmpty);
+            return Start("", "");
         }
         public bool End()
         {

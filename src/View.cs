@@ -59,8 +59,7 @@ namespace CLUViz.NET
         public bool Destroy()
         {
             int iHandle;
-            int iTimeout = m_iAccessTimeout;
-            if (m_Lock.WaitOne(iTimeout, false) == false) return false;
+            if (m_Lock.WaitOne(m_iAccessTimeout, false) == false) return false;
             iHandle = m_iHandle;
             if (iHandle > 0)
             {

@@ -248,7 +248,7 @@ namespace CLUViz.NET
         {
             if (components != null)
             {
-                ((IDisposable)components).Dispose();
+                components.Dispose();
             }
             CVN_CtrlDestroy(m_iHandle);
             m_iHandle = 0;
@@ -461,7 +461,6 @@ namespace CLUViz.NET
         {
             if (ParentForm != null)
             {
-                const bool bDefaultEnabled = false;
                 if (Parent != null)
                 {
                     if (Enabled == false)
@@ -472,7 +471,7 @@ namespace CLUViz.NET
                     CVN_CtrlSize(m_iHandle, Parent.Size.Width, Parent.Size.Height);
                     if (Enabled == false)
                     {
-                        CVN_CtrlEnable(m_iHandle, bDefaultEnabled);
+                        CVN_CtrlEnable(m_iHandle, false);
                     }
                 }
 
