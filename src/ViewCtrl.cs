@@ -56,7 +56,7 @@ namespace CLUViz.NET
         }
         public ViewCtrl(System.Windows.Forms.Control Container, bool bCreateSharedRC, long hGLRC)
         {
-            bool bDestroy = false;
+            bool bConstructed = false;
             try
             {
                 Init();
@@ -64,11 +64,11 @@ namespace CLUViz.NET
                 m_hSharedGLRC = hGLRC;
                 Size = Container.Size;
                 Container.Controls.Add(this);
-                bDestroy = true;
+                bConstructed = true;
             }
             finally
             {
-                if (bDestroy == false)
+                if (bConstructed == false)
                 {
                     base.Dispose(true);
                 }
@@ -76,17 +76,17 @@ namespace CLUViz.NET
         }
         public ViewCtrl(System.Windows.Forms.Control Container)
         {
-            bool bDestroy = false;
+            bool bConstructed = false;
             try
             {
                 Init();
                 Size = Container.Size;
                 Container.Controls.Add(this);
-                bDestroy = true;
+                bConstructed = true;
             }
             finally
             {
-                if (bDestroy == false)
+                if (bConstructed == false)
                 {
                     base.Dispose(true);
                 }
@@ -99,15 +99,15 @@ namespace CLUViz.NET
         */
         public ViewCtrl()
         {
-            bool bDestroy = false;
+            bool bConstructed = false;
             try
             {
                 Init();
-                bDestroy = true;
+                bConstructed = true;
             }
             finally
             {
-                if (bDestroy == false)
+                if (bConstructed == false)
                 {
                     base.Dispose(true);
                 }
