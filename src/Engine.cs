@@ -11,9 +11,9 @@ namespace CLUViz.NET
         {
             m_bEngineOK = false;
         }
-        //! Returns if a CLUViz engine is running (i.e. if a CLUViz process was found).
         #region Interface-Functions
 
+        //! Returns if a CLUViz engine is running (i.e. if a CLUViz process was found).
         public bool IsRunning
         {
             get

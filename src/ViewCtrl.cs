@@ -92,8 +92,7 @@ namespace CLUViz.NET
                 }
             }
         }
-        //: Base constructor. Don't forget to delete a member of this class and call SetPosSize() when adding a UI Element to the window holding this control.
-
+        //! Base constructor. Don't forget to delete a member of this class and call SetPosSize() when adding a UI Element to the window holding this control.
         /*!
         Initializes all the internal members.
         */
@@ -133,7 +132,7 @@ namespace CLUViz.NET
 
         //! Sets the (3D) script shown by this ViewCtrl. \param sScript is a string containing all the script instructions
         /*!
-        This fucntion sets the (3D)script shown by this ViewCtrl.
+        This function sets the (3D)script shown by this ViewCtrl.
   
         \param sScript string containing all the script instructions
         \return true: operation successful; false: error, see LastError()
@@ -145,7 +144,7 @@ namespace CLUViz.NET
         }
         //! Sets the (3D) script shown by this ViewCtrl. \param sScript is a string containing all the script instructions
         /*!
-        This fucntion sets the (3D)script shown by this ViewCtrl.
+        This function sets the (3D)script shown by this ViewCtrl.
   
         \param sScript string containing all the script instructions
         \return true: operation successful; false: error, see LastError()
@@ -158,9 +157,9 @@ namespace CLUViz.NET
 
         //! Sets the (3D) script shown by this ViewCtrl. \param sFilename is a string containing the full filename of the 3D script to load.
         /*!
-        This fucntion loads a new 3D script and displays it.
+        This function loads a new 3D script and displays it.
   
-        \param sScript the full filename of the 3D script to load.
+        \param sFilename the full filename of the 3D script to load.
         \return true: operation successful; false: error, see LastError()
         \date 2013-04-10
         */
@@ -185,8 +184,8 @@ namespace CLUViz.NET
 
         Typical usage:
         string sOriginalResult;
-        GetVarString("DELTATIME", sOriginalResult);
-        \param sScript Contains the name of the variable. The name is case-insensitive.
+        GetVarString("DELTATIME", ref sOriginalResult);
+        \param sVarName Contains the name of the variable. The name is case-insensitive.
         \return true: operation successful; false: error, see LastError()
         \date 2013-09-30
         */
